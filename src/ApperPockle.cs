@@ -46,6 +46,11 @@ public class ApperPockle : MonoBehaviour {
 
 	public bool isReturnEnding = false;
 
+	void Awake()
+	{
+		COMMON = GameObject.Find("Common");
+	}
+
 	void Update()
 	{
 		// いずれかの生成時間

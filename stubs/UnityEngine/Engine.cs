@@ -92,7 +92,7 @@ namespace UnityEngine {
 
 		public static void Save() {
 			Directory.CreateDirectory(Application.persistentDataPath);
-			File.WriteAllText(file, JsonSerializer.Serialize(Data, new JsonSerializerOptions { WriteIndented = true }));
+			File.WriteAllText(file, JsonSerializer.Serialize(Data, new JsonSerializerOptions { WriteIndented = true, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
 		}
 	}
 

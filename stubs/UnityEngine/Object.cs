@@ -64,7 +64,7 @@ namespace UnityEngine {
 		static void CopyFields(Component from, Component to, Dictionary<Object, Object> map) {
 			for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (f.IsNotSerialized) continue;
+					if (f.IsDefined(typeof(NonSerializedAttribute))) continue;
 					f.SetValue(to, CopyValue(f.GetValue(from), map));
 				}
 			}

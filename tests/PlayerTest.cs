@@ -9,12 +9,12 @@ using Xunit;
 /// <summary>Each test starts on an empty scene with its own save folder, and drives the Player.</summary>
 public abstract class PlayerTest {
 	protected PlayerTest() {
-		Environment.SetEnvironmentVariable("PLAYER_DATA_PATH", Directory.CreateTempSubdirectory("player").FullName);
-		Environment.SetEnvironmentVariable("WEBTEXT_URL", null);
-		Time.timeScale = 1;
 		Scenes.Register();
 		Host.Register("Empty", () => { });
 		Host.LoadScene("Empty");
+		Environment.SetEnvironmentVariable("PLAYER_DATA_PATH", Directory.CreateTempSubdirectory("player").FullName);
+		Environment.SetEnvironmentVariable("WEBTEXT_URL", null);
+		Time.timeScale = 1;
 		Host.errors.Clear();
 	}
 

@@ -49,7 +49,7 @@ public class TitleTests : PlayerTest {
 		PlayerPrefs.SetInt("KEY_PLAY_COUNT", 1);
 		string log = Play("Title", "wait 0.2", "send Common TransitionScean", "wait 1.1");
 		Assert.Equal(2, PlayerPrefs.GetInt("KEY_PLAY_COUNT"));
-		Assert.Contains("Scene Main is not built", log);
+		Assert.Contains("Loaded scene Main", log);
 	}
 
 	[Fact]

@@ -27,7 +27,8 @@ public class TutorialTests : PlayerTest {
 		Assert.Equal(1, PlayerPrefs.GetInt("KEY_PLAY_COUNT"));
 		Play(null, "wait 2", "send Common NextText", "wait 2", "send Common NextText", "wait 0.5");
 		Assert.Equal("Tutorial", Application.loadedLevelName);
-		Assert.Contains("Scene Main is not built", Play(null, "wait 1"));
+		Play(null, "wait 1");
+		Assert.Equal("Main", Application.loadedLevelName);
 	}
 
 	[Fact]

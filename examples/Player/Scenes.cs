@@ -14,6 +14,7 @@ public static partial class Scenes {
 	public static void Register() {
 		Host.Register("Title", Title);
 		Host.Register("Tutorial", Tutorial);
+		Host.Register("Main", MainRoom);
 	}
 
 	static T Load<T>(string file) {

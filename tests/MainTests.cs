@@ -19,6 +19,17 @@ public class MainTests : PlayerTest {
 
 	static GameObject[] Live() { return Apper.active_ossans.Where(o => o).ToArray(); }
 
+	/// <summary>Number 1, the only one caught, spawned as a caught character while a new one is out.</summary>
+	static GameObject SpawnCaught() {
+		Caught(1, 1);
+		Credit(0);
+		Play("Main", "wait 0.1");
+		Apper.isActiveNewPockle = true;
+		Apper.countUp = 60;
+		Play(null, "wait 0.1");
+		return GameObject.Find("pockle1");
+	}
+
 	[Fact]
 	public void CharactersAppearOnTheCreditWithTheTimerBeforeThem() {
 		PlayerPrefs.SetInt("KEY_POCKLE_1", 3);
@@ -79,10 +90,7 @@ public class MainTests : PlayerTest {
 
 	[Fact]
 	public void CharactersReactToWallsObstaclesAndTheResetArea() {
-		Caught(1, 36);
-		Credit(60);
-		Play("Main", "wait 0.1");
-		GameObject pockle = Live().Single();
+		GameObject pockle = SpawnCaught();
 		CharacterMotion motion = pockle.GetComponent<CharacterMotion>();
 		pockle.transform.position = new Vector3(8, 2, 0);
 		Play(null, "wait 0.1");
@@ -101,10 +109,7 @@ public class MainTests : PlayerTest {
 	[Fact]
 	public void ClimbingToTheTopSweatsAndLevelsGateTheWallActions() {
 		PlayerPrefs.SetInt("KEY_LEVEL", 26);
-		Caught(1, 36);
-		Credit(60);
-		Play("Main", "wait 0.1");
-		GameObject pockle = Live().Single();
+		GameObject pockle = SpawnCaught();
 		CharacterMotion motion = pockle.GetComponent<CharacterMotion>();
 		motion.Climb = true;
 		pockle.transform.position = new Vector3(0, 5.2f, 0);
@@ -215,13 +220,10 @@ public class MainTests : PlayerTest {
 
 	[Fact]
 	public void SavedMagicTimeIsAppliedCountedDownAndEnded() {
-		Caught(1, 36);
-		Credit(60);
 		PlayerPrefs.SetInt("KEY_MAGICAL_TIME", 4);
 		PlayerPrefs.SetString("lastMagicalTimeData", (DateTime.UtcNow.Ticks - 125 * TimeSpan.TicksPerSecond).ToString());
-		Play("Main", "wait 0.1");
+		GameObject pockle = SpawnCaught();
 		Assert.Contains(Text("MagicalTime"), new[] { "07:55", "07:54" });
-		GameObject pockle = Live().Single();
 		Assert.Equal(5, pockle.transform.localScale.x);
 		CharacterMotion motion = pockle.GetComponent<CharacterMotion>();
 		Assert.Equal(Apper.PockleFile.sheets[0].list[motion.myPockleNo].Heart * 2, motion.myPockleHeart);
@@ -291,5 +293,16 @@ public class MainTests : PlayerTest {
 		Assert.True(first == 0 ^ second == 0);
 		Assert.InRange(first + second, 1, 4);
 		Assert.Contains(Gizmos.icons, i => i.Value == "../cubeGen/Gizmos/cGizmo.png" && i.Key.y == 3);
+	}
+
+	[Fact]
+	public void ButtonsLeadToThePictureBookAndTheShop() {
+		string log = Play("Main", "send Common TransitionZukan", "wait 0.7");
+		Assert.Contains("Ad: HideBanner", log);
+		Assert.True(GameObject.Find("TransitMark"));
+		Play(null, "wait 0.2");
+		Assert.Equal("Zukan", Application.loadedLevelName);
+		Play("Main", "send Common TransitionShop", "wait 0.9");
+		Assert.Equal("Shop", Application.loadedLevelName);
 	}
 }

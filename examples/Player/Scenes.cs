@@ -15,6 +15,8 @@ public static partial class Scenes {
 		Host.Register("Title", Title);
 		Host.Register("Tutorial", Tutorial);
 		Host.Register("Main", MainRoom);
+		Host.Register("Zukan", Zukan);
+		Host.Register("Shop", Shop);
 	}
 
 	static T Load<T>(string file) {

@@ -206,16 +206,14 @@ namespace UnityEngine {
 		public AudioClip clip;
 		public float volume = 1;
 		public bool loop;
-		[NonSerialized] public bool isPlaying;
 
-		public void Play() { isPlaying = clip != null; }
+		public void Play() { }
 	}
 
 	public class ParticleSystem : Component {
 		public int maxParticles = 1000;
-		[NonSerialized] public bool isPlaying;
 
-		public void Play() { isPlaying = true; }
+		public void Play() { }
 		public void Simulate(float t) { }
 	}
 

@@ -16,7 +16,7 @@ namespace UnityEngine {
 		public static int frameCount { get; internal set; }
 	}
 
-	public enum KeyCode { None, Escape, Space, Return }
+	public enum KeyCode { None, Escape }
 
 	/// <summary>Mouse button 0 and keys as the host feeds them for the next frame.</summary>
 	public static class Input {

@@ -86,9 +86,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public class ScriptableObject : Object {
-		public static T CreateInstance<T>() where T : ScriptableObject, new() { return new T(); }
-	}
+	public class ScriptableObject : Object { }
 
 	public sealed class GameObject : Object {
 		[NonSerialized] internal readonly List<Component> components = new List<Component>();
@@ -98,9 +96,7 @@ namespace UnityEngine {
 		public string tag = "Untagged";
 		public int layer;
 		public Transform transform { get; }
-		public GameObject gameObject { get { return this; } }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, null) {
 			Host.AddRoot(this);
 		}

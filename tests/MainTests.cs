@@ -17,6 +17,11 @@ public class MainTests : PlayerTest {
 		PlayerPrefs.SetString("lastTimeData", DateTime.UtcNow.Ticks.ToString());
 	}
 
+	static int Foods() {
+		Transform folder = GameObject.Find("Foods").transform;
+		return Host.ActiveObjects().Count(o => o.transform.parent == folder);
+	}
+
 	static GameObject[] Live() { return Apper.active_ossans.Where(o => o).ToArray(); }
 
 	/// <summary>Number 1, the only one caught, spawned as a caught character while a new one is out.</summary>
@@ -194,9 +199,9 @@ public class MainTests : PlayerTest {
 		clock.lastTimeLong -= 1800 * TimeSpan.TicksPerSecond;
 		Play(null, "wait 1", "resume");
 		Assert.InRange(Apper.countUp, 1900, 1901);
-		Assert.Equal(20, Host.ActiveObjects().Count(o => o.transform.parent == foods));
+		Assert.Equal(20, Foods());
 		Play(null, "pause", "resume");
-		Assert.Equal(20, Host.ActiveObjects().Count(o => o.transform.parent == foods));
+		Assert.Equal(20, Foods());
 	}
 
 	[Fact]
@@ -204,18 +209,17 @@ public class MainTests : PlayerTest {
 		PlayerPrefs.SetInt("KEY_LEVEL", 34);
 		Play("Main", "wait 0.1");
 		TimeManager clock = Find<TimeManager>("Common");
-		Transform foods = GameObject.Find("Foods").transform;
 		foreach (var band in new[] { (120, 2), (1800, 8), (7200, 12), (172800, 36), (900000, 50) }) {
-			int before = Host.ActiveObjects().Count(o => o.transform.parent == foods);
+			int before = Foods();
 			clock.waitCount = band.Item1;
 			Play(null, "send Common CreateWaitingFood");
-			Assert.Equal(band.Item2, Host.ActiveObjects().Count(o => o.transform.parent == foods) - before);
+			Assert.Equal(band.Item2, Foods() - before);
 		}
 		Assert.Contains(Host.ActiveObjects(), o => o.name == "Food6(Clone)");
 		PlayerPrefs.SetInt("KEY_LEVEL", 3);
-		int all = Host.ActiveObjects().Count(o => o.transform.parent == foods);
+		int all = Foods();
 		Play(null, "send Common CreateWaitingFood");
-		Assert.Equal(all, Host.ActiveObjects().Count(o => o.transform.parent == foods));
+		Assert.Equal(all, Foods());
 	}
 
 	[Fact]

@@ -515,6 +515,7 @@ public class ApperPockle : MonoBehaviour {
 		if(COMMON.GetComponent<DataManager> ().pockleData [targetPockle] == 0){
 			isActiveNewPockle = false;
 			NewPockleInfo.SetActive(false);
+			COMMON.GetComponent<DataManager> ().LevelUp ();
 		}
 
 		COMMON.GetComponent<DataManager> ().pockleData [targetPockle] += 1;

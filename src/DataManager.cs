@@ -46,6 +46,15 @@ public class DataManager : MonoBehaviour {
 		AddPoint(-point);
 	}
 
+	// レベルアップ(初めて捕まえた番号ごと)
+	public void LevelUp()
+	{
+		level += 1;
+		PlayerPrefs.SetInt("KEY_LEVEL", level);
+		PlayerPrefs.Save();
+		GetComponent<TimeManager>().UpdateLevelUpTime(level);
+	}
+
 	// ポイント表示(ラベルのないシーンでは何もしない)
 	public void RenewPointInfo()
 	{

@@ -62,8 +62,9 @@ public class MainTests : PlayerTest {
 		Credit(120);
 		Play("Main", "wait 0.1");
 		Assert.Equal("2/5", Text("ApperMark/Label"));
-		Play(null, "tap pockle3");
+		Assert.DoesNotContain("LevelUp", Play(null, "tap pockle3"));
 		Assert.Equal(1, PlayerPrefs.GetInt("KEY_POCKLE_3"));
+		Assert.Equal(1, PlayerPrefs.GetInt("KEY_LEVEL"));
 		Assert.Equal(4, PlayerPrefs.GetInt("KEY_POINT"));
 		Assert.Equal("4pt", Text("Point"));
 		Assert.InRange(Apper.countUp, 60, 61);
@@ -72,9 +73,12 @@ public class MainTests : PlayerTest {
 		string log = Play(null, "tap " + other, "wait 1.9");
 		Assert.Equal(2, PlayerPrefs.GetInt("KEY_" + other.ToUpper().Replace("POCKLE", "POCKLE_")));
 		Assert.Equal(0, Apper.pockleValueNow);
+		Assert.Equal(1, PlayerPrefs.GetInt("KEY_LEVEL"));
 		Assert.InRange(Apper.countUp, 0, 2);
 		Assert.DoesNotContain("Ad: ShowBanner", log);
 		Assert.Contains("Ad: ShowBanner", Play(null, "wait 0.2"));
+		Assert.Contains("Analytics: Main Lv2 LevelUp", Play(null, "wait 58", "tap pockle4"));
+		Assert.Equal(2, PlayerPrefs.GetInt("KEY_LEVEL"));
 		PlayerPrefs.SetInt("KEY_PURCHASE_USER", 1);
 		Assert.DoesNotContain("Ad: ShowBanner", Play(null, "send Common WaitTimeBanner"));
 	}

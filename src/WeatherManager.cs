@@ -39,6 +39,8 @@ public class WeatherManager : MonoBehaviour {
 	void Start () {
 		GetTime();
 		ChangeWeather();
+		InvokeRepeating("GetTime", 60, 60);
+		InvokeRepeating("ChangeWeather", 60, 60);
 	}
 
 	//時間の取得(60秒に一度)

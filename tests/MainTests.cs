@@ -255,6 +255,9 @@ public class MainTests : PlayerTest {
 		PlayerPrefs.SetInt("KEY_LEVEL", 4);
 		Play("Main", "wait 0.1");
 		WeatherManager weather = Find<WeatherManager>("Common");
+		string sky = RenderSettings.skybox.name;
+		float curtain = weather.curtain1.transform.localPosition.x;
+		bool sun = GameObject.Find("SunLight");
 		weather.TimeHour = 8;
 		weather.TimeMinute = 0;
 		Play(null, "send Common ChangeWeather");
@@ -285,6 +288,12 @@ public class MainTests : PlayerTest {
 		weather.TimeHour = 3;
 		Play(null, "send Common ChangeWeather");
 		Assert.True(GameObject.Find("TVLight"));
+		weather.TimeHour = (DateTime.Now.Hour + 12) % 24;
+		Play(null, "send Common ChangeWeather", "wait 60");
+		Assert.Equal(DateTime.Now.Hour, weather.TimeHour);
+		Assert.Equal(sky, RenderSettings.skybox.name);
+		Assert.Equal(curtain, weather.curtain1.transform.localPosition.x);
+		Assert.Equal(sun, (bool)GameObject.Find("SunLight"));
 		PlayerPrefs.SetInt("KEY_LEVEL", 3);
 		Play("Main", "wait 0.1");
 		Assert.Equal(20, Find<WeatherManager>("Common").TimeHour);

@@ -198,6 +198,9 @@ namespace UnityEngine {
 		/// <summary>Calls the named method after the delay, on scaled time.</summary>
 		public void Invoke(string methodName, float time) { Host.Invoke(this, methodName, time); }
 
+		/// <summary>Calls the named method after the delay, then again every repeatRate seconds.</summary>
+		public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.Invoke(this, methodName, time, repeatRate); }
+
 		/// <summary>Runs to the first yield now; Host resumes it on later frames.</summary>
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
 	}

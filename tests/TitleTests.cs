@@ -64,12 +64,14 @@ public class TitleTests : PlayerTest {
 			Assert.Equal("pockle" + n, Find<Renderer>("Stage/TitlePockle" + n + "/BODY").material.mainTexture.name);
 		}
 		GameObject pockle = GameObject.Find("Stage/TitlePockle12");
-		pockle.GetComponent<TitleCharacterMotion>().speed = 4;
+		TitleCharacterMotion motion = pockle.GetComponent<TitleCharacterMotion>();
+		motion.speed = 4;
 		pockle.transform.position = new Vector3(2, -6, 1);
 		string log = Play(null, "wait 0.1");
 		Assert.Contains("落ちたよ", log);
 		Assert.Equal(new Vector3(0, 1, 0).ToString(), pockle.transform.localPosition.ToString());
-		Assert.Equal(4, pockle.GetComponent<Animator>().GetFloat("Speed"));
+		// Every tenth second a new random speed may be drawn, so the animator follows the motion's.
+		Assert.Equal(motion.speed, pockle.GetComponent<Animator>().GetFloat("Speed"));
 	}
 
 	[Fact]

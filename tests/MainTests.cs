@@ -24,15 +24,18 @@ public class MainTests : PlayerTest {
 
 	static GameObject[] Live() { return Apper.active_ossans.Where(o => o).ToArray(); }
 
-	/// <summary>Number 1, the only one caught, spawned as a caught character while a new one is out.</summary>
-	static GameObject SpawnCaught() {
-		Caught(1, 1);
+	/// <summary>
+	/// The number, the only one caught, spawned as caught characters on this much credit while a
+	/// new one is out; the first of them is returned.
+	/// </summary>
+	static GameObject SpawnCaught(int number = 1, float credit = 60) {
+		Caught(number, number);
 		Credit(0);
 		Play("Main", "wait 0.1");
 		Apper.isActiveNewPockle = true;
-		Apper.countUp = 60;
+		Apper.countUp = credit;
 		Play(null, "wait 0.1");
-		return GameObject.Find("pockle1");
+		return GameObject.Find("pockle" + number);
 	}
 
 	[Fact]
@@ -153,12 +156,7 @@ public class MainTests : PlayerTest {
 		Assert.False(GameObject.Find("pockle35").GetComponent<CharacterMotion>().enabled);
 		Assert.NotNull(GameObject.Find("pockle35/metarig/hips/spine/neck/head/head35(Clone)"));
 
-		Caught(35, 35);
-		Credit(0);
-		Play("Main", "wait 0.1");
-		Apper.isActiveNewPockle = true;
-		Apper.countUp = 120;
-		Play(null, "wait 0.1");
+		SpawnCaught(35, 120);
 		GameObject[] before = Live();
 		Assert.Equal(2, before.Length);
 		Apper.isActiveNewPockle = false;

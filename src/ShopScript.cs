@@ -50,9 +50,7 @@ public class ShopScript : MonoBehaviour {
 	
 	void Update ()
 	{
-		// GetKey is true on every frame the key is held, so the transition can be started again
-		// while it is held.
-		if(Input.GetKey(KeyCode.Escape)){
+		if(Input.GetKeyDown(KeyCode.Escape)){
 			// 確認オブジェクトがアクティブだったら閉じる
 			if(ConfirmExchnage.activeSelf){
 				HideConfirmExchnage();

@@ -114,9 +114,7 @@ public class ZukanScript : MonoBehaviour {
 			}
 		}
 		
-		// GetKey is true every frame the key is held, so one long press can go through several of
-		// these steps.
-		if(Input.GetKey(KeyCode.Escape)){
+		if(Input.GetKeyDown(KeyCode.Escape)){
 			//遷移先はメインメニュー
 			if(pockleNow){
 				DeletePockle();

@@ -32,8 +32,9 @@ public class ShopTests : PlayerTest {
 		Assert.Equal("交換できるぞ。交換するか？", Dialogue());
 		Assert.Equal("300pt", Text("ConfirmExchnage/Item/Price"));
 		Assert.Equal("item_compass2", Find<UISprite>("ConfirmExchnage/Item/Background").spriteName);
-		Play(null, "key Escape", "wait 3");
+		Play(null, "key Escape", "key Escape", "wait 3");
 		Assert.False(GameObject.Find("ConfirmExchnage"));
+		Assert.Equal("Shop", Application.loadedLevelName);
 		Assert.Equal("よく来たな。ポイントとアイテムを交換してやろう。", Dialogue());
 
 		Play(null, "click compass2", "wait 3", "send Common NextText", "wait 2");

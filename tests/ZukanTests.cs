@@ -98,8 +98,9 @@ public class ZukanTests : PlayerTest {
 
 	[Fact]
 	public void EscapeAndTheButtonsLeaveForShopAndMain() {
-		Play("Zukan", "wait 1", "send Common ShowFoodScrollView", "key Escape");
+		Play("Zukan", "wait 1", "send Common ShowFoodScrollView", "key Escape", "key Escape", "wait 0.8");
 		Assert.True(GameObject.Find("PockleScrollView"));
+		Assert.Equal("Zukan", Application.loadedLevelName);
 		Play(null, "key Escape", "wait 0.8");
 		Assert.Equal("Main", Application.loadedLevelName);
 		Play("Zukan", "wait 1", "send Common TransitionShop", "wait 0.8");

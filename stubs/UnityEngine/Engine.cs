@@ -21,13 +21,14 @@ namespace UnityEngine {
 	/// <summary>Mouse button 0 and keys as the host feeds them for the next frame.</summary>
 	public static class Input {
 		internal static bool down, held, up;
-		internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
+		internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), heldBefore = new HashSet<KeyCode>();
 
 		public static Vector3 mousePosition { get; internal set; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButton(int button) { return button == 0 && held; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
-		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
+		/// <summary>True on the first frame of a key held over consecutive frames.</summary>
+		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !heldBefore.Contains(key); }
 	}
 
 	public static class Screen {

@@ -71,6 +71,7 @@ public class TextManager : MonoBehaviour {
 		//表示するテキストを変更
 		textNo = _start;
 		endNo = _end;
+		IsShowingText = false;
 		NovelPanel.SetActive(true);
 		NextText();
 	}

@@ -377,6 +377,7 @@ public class ZukanScript : MonoBehaviour {
 			BGM.audio.loop = true;
 			
 			ScreenShot.transform.parent.gameObject.SetActive(false);
+			Object.Destroy(ScreenShot.GetComponent<UITexture>().mainTexture);
 			pockleNow.SetActive(true);
 			Tab.SetActive(true);
 			Title.SetActive(true);

@@ -36,8 +36,11 @@ namespace UnityEngine {
 		public static int height { get; internal set; } = 720;
 	}
 
+	public enum RuntimePlatform { LinuxPlayer, IPhonePlayer }
+
 	public static class Application {
 		public static int targetFrameRate;
+		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static string loadedLevelName { get; internal set; }
 
 		/// <summary>The folder that PLAYER_DATA_PATH names, else a folder under the user's data.</summary>

@@ -378,7 +378,7 @@ public class ZukanScript : MonoBehaviour {
 			
 			ScreenShot.transform.parent.gameObject.SetActive(false);
 			Object.Destroy(ScreenShot.GetComponent<UITexture>().mainTexture);
-			pockleNow.SetActive(true);
+			if(pockleNow) pockleNow.SetActive(true);
 			Tab.SetActive(true);
 			Title.SetActive(true);
 			SelectBannerAd();

@@ -94,6 +94,10 @@ public class ZukanTests : PlayerTest {
 		Assert.False(GameObject.Find("ScreenShotView"));
 		Assert.True(GameObject.Find("PockleModel(Clone)"));
 		Assert.Contains("Ad: ShowBanner", log);
+
+		Play(null, "send Common TakePicture", "wait 0.1", "key Escape", "send Common TakePicture");
+		Assert.False(GameObject.Find("PockleModel(Clone)"));
+		Assert.True(GameObject.Find("Tab"));
 	}
 
 	[Fact]

@@ -23,19 +23,20 @@ public class WebText : MonoBehaviour {
 	
 	IEnumerator Start(){
 		
-		WWW www_ad = new WWW(Application.platform == RuntimePlatform.IPhonePlayer ? url_ad : url_android_ad);
+		bool iOS = Application.platform == RuntimePlatform.IPhonePlayer;
+		WWW www_ad = new WWW(iOS ? url_ad : url_android_ad);
 	    yield return www_ad;
 		text_ad = www_ad.text;
 		
-		WWW www_point = new WWW(Application.platform == RuntimePlatform.IPhonePlayer ? url_point : url_android_point);
+		WWW www_point = new WWW(iOS ? url_point : url_android_point);
 		yield return www_point;
 		text_point = www_point.text;
 		
-		WWW www_caption = new WWW(Application.platform == RuntimePlatform.IPhonePlayer ? url_caption : url_android_caption);
+		WWW www_caption = new WWW(iOS ? url_caption : url_android_caption);
 		yield return www_caption;
 		text_caption = www_caption.text;
 		
-		WWW www_god = new WWW(Application.platform == RuntimePlatform.IPhonePlayer ? url_god : url_android_god);
+		WWW www_god = new WWW(iOS ? url_god : url_android_god);
 		yield return www_god;
 		text_god = www_god.text;
 

@@ -81,7 +81,7 @@ public class ZukanScript : MonoBehaviour {
 			}
 		}
 		// The rate is cut down, not rounded: 17 of 36 shows 47%.
-		CompleteLevel.GetComponent<UILabel>().text = (int)(((float)FoundValue / 36f)*100f) + "%";
+		CompleteLevel.GetComponent<UILabel>().text = (int)((FoundValue / 36f)*100f) + "%";
 		
 	}
 	
@@ -249,8 +249,7 @@ public class ZukanScript : MonoBehaviour {
 		PockleScrollView.SetActive(false);
 		Arrow_pockle.SetActive(false);
 		
-		GameObject tmp = Instantiate(pockleModelData) as GameObject;
-		pockleNow = tmp;
+		pockleNow = Instantiate(pockleModelData) as GameObject;
 		
 		GetComponent<ChangeTex>().SelectTextureFor2DCamera(pockleNow,ossanNo);
 		pockleName = "No." + No + " " + GetPockleName(No);
@@ -260,7 +259,7 @@ public class ZukanScript : MonoBehaviour {
 		if(pockle_caption_data == string.Empty)
 			pockleCaption = PockleFile.sheets[0].list[No].Caption;
 		else{
-			string[] caption_data = pockle_caption_data.Split("/"[0]);
+			string[] caption_data = pockle_caption_data.Split('/');
 			pockleCaption = caption_data[No];
 		}
 		
@@ -294,8 +293,7 @@ public class ZukanScript : MonoBehaviour {
 	}
 
 	public string GetPockleName(int No){
-		string result = PockleFile.sheets[0].list[No].Name;
-		return result;
+		return PockleFile.sheets[0].list[No].Name;
 	}
 	
 	/// <summary>
@@ -456,7 +454,7 @@ public class ZukanScript : MonoBehaviour {
 		
 		// The preview is 426 units high and keeps the screen's aspect ratio: a 1920x1080 screen
 		// gives a width of 757.
-		float ScreenRatio = (float)Screen.width/(float)Screen.height;
+		float ScreenRatio = (float)Screen.width/Screen.height;
 		Debug.Log("横比は = " + ScreenRatio);
 		
 		int TheHeight = 426;

@@ -291,7 +291,7 @@ public class CharacterMotion : MonoBehaviour {
 				m_Target.y = hit.collider.bounds.max.y - 0.09f;
 				// Within a 0.1 cast the hit distance is normally below 0.1, so this is almost
 				// always true when an obstacle is hit.
-				klein = hit.distance < 0.1 ? true : false;
+				klein = hit.distance < 0.1;
 			}
 		}
 		animator.SetBool("ClimbJump", klein);

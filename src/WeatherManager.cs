@@ -223,19 +223,12 @@ public class WeatherManager : MonoBehaviour {
 		if(weatherTime >= 1140 || weatherTime < 360){
 			//部屋モードじゃない時
 			if(!roomLight.activeSelf){
-				float w1 = 0;//環境光始めR
-				float w2 = 0;//環境光始めG
-				float w3 = 0;//環境光始めB
-				
-				w1 = 0.82f;
-				w2 = 0.65f;
-				w3 = 0.53f;
 				sunLight.SetActive(false);
 				roomLight.SetActive(true);
 				tvLight.SetActive(false);
-				wlightR = w1;
-				wlightG = w2;
-				wlightB = w3;
+				wlightR = 0.82f;
+				wlightG = 0.65f;
+				wlightB = 0.53f;
 				RenderSettings.ambientLight = new Color(wlightR,wlightG,wlightB);
 			}
 		}

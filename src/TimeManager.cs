@@ -140,18 +140,18 @@ public class TimeManager : MonoBehaviour {
 	}
 	//餌を生成(int value エサの数)
 	public void CreateFood(int value){
-		int l = PlayerPrefs.GetInt("KEY_LEVEL"); 
+		int level = PlayerPrefs.GetInt("KEY_LEVEL"); 
 		// Food kinds unlock every 6 levels, capped at 6: level 4 gives 1 kind, level 34 and above
 		// give 6. Below level 4 no food is made at all.
-		int q = Mathf.FloorToInt((l + 2) / 6);
+		int foodKinds = Mathf.FloorToInt((level + 2) / 6);
 		// foodModel must hold at least 6 entries once level 34 is reached.
-		if(q > 6){
-			q = 6;
+		if(foodKinds > 6){
+			foodKinds = 6;
 		}
-		if(q != 0){
+		if(foodKinds != 0){
 			for(int i = 0;i < value;i ++){
 				//インスタンス
-				GameObject food = Instantiate(foodModel[UnityEngine.Random.Range(0,q)]) as GameObject;
+				GameObject food = Instantiate(foodModel[UnityEngine.Random.Range(0,foodKinds)]) as GameObject;
 				food.transform.parent = foodFolder.transform;
 				//ランダムでエサを出す
 				food.transform.position = new Vector3(

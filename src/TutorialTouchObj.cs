@@ -237,16 +237,16 @@ public class TutorialTouchObj : MonoBehaviour {
 	void createHeart(GameObject heart_prefab,int value){
 		
 		for(int i = 1;i <= value;i++){
-			GameObject Heart_ = Instantiate(heart_prefab) as GameObject;
+			GameObject heart = Instantiate(heart_prefab) as GameObject;
 			
 			float width = heartArea.GetComponent<UISprite>().width;
 			float height = heartArea.GetComponent<UISprite>().height;
 			
-			float __x = Random.Range(-width/2f,width/2f);
-			float __y = Random.Range(-height/2f,height/2f) - 50;
+			float x = Random.Range(-width/2f,width/2f);
+			float y = Random.Range(-height/2f,height/2f) - 50;
 			
-			iTween.MoveTo(Heart_,iTween.Hash("x",__x,"y",__y,"easeType","easeInOutQuad","Time",0.5,"islocal",true));
-			iTween.ShakeScale(Heart_,iTween.Hash("amount",Vector3.one*1f));
+			iTween.MoveTo(heart,iTween.Hash("x",x,"y",y,"easeType","easeInOutQuad","Time",0.5,"islocal",true));
+			iTween.ShakeScale(heart,iTween.Hash("amount",Vector3.one*1f));
 		}
 	}
 
